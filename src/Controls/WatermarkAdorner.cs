@@ -10,7 +10,7 @@ namespace Controls
     /// Draws a half-transparent watermark over a Control. The adorned element must be a Control, or
     /// the Control property's cast throws.
     /// </summary>
-    class WatermarkAdorner : Adorner
+    public class WatermarkAdorner : Adorner
     {
         private readonly ContentPresenter contentPresenter;
 
