@@ -13,9 +13,15 @@ namespace Controls
     /// </summary>
     public partial class DocBrowser : UserControl
     {
+        // The package that the viewer shows and its temp file, kept open until the next preview
+        // replaces it or the program shuts down.
+        private XpsDocument shownXpsPackage;
+        private string shownXpsFileName;
+
         public DocBrowser()
         {
             InitializeComponent();
+            Dispatcher.ShutdownStarted += (sender, e) => CloseXps(shownXpsPackage, shownXpsFileName);
         }
 
         /// <summary>
@@ -27,7 +33,7 @@ namespace Controls
             if (string.IsNullOrEmpty(fileName) == false && File.Exists(fileName) == true)
             {
                 XpsDocument xpsPackage = null;
-                string tempXpsFileName;
+                string tempXpsFileName = null;
 
                 try
                 {
@@ -42,9 +48,13 @@ namespace Controls
                     }
 
                     documentviewWord.Document = xpsPackage.GetFixedDocumentSequence();
+                    CloseXps(shownXpsPackage, shownXpsFileName);
+                    shownXpsPackage = xpsPackage;
+                    shownXpsFileName = tempXpsFileName;
                 }
                 catch
                 {
+                    CloseXps(xpsPackage, tempXpsFileName);
                     throw new Exception();
                 }
             }
@@ -88,6 +98,14 @@ namespace Controls
                 wordApplication.Documents.Close();
                 ((MsWord._Application)wordApplication).Quit(MsWord.WdSaveOptions.wdDoNotSaveChanges);
             }
+        }
+
+        private static void CloseXps(XpsDocument xpsPackage, string xpsFileName)
+        {
+            if (xpsPackage != null)
+                xpsPackage.Close();
+            if (xpsFileName != null)
+                File.Delete(xpsFileName);
         }
     }
 }
