@@ -69,8 +69,8 @@ namespace FileRenamingWizard
 				}
 
 				// Get inside each folder
-				foreach (String directories in Directory.GetDirectories(directory)) {
-					GetFilesFromDirectory(directories);
+				foreach (String subdirectory in Directory.GetDirectories(directory)) {
+					GetFilesFromDirectory(subdirectory);
 				}
 			} catch (Exception e) {
 				System.Diagnostics.Debug.WriteLine(e.Message);
