@@ -84,8 +84,7 @@ namespace Controls
                 // Word writes the XPS file, which is then opened read-only for the viewer.
                 document.SaveAs(xpsFilename, MsWord.WdSaveFormat.wdFormatXPS);
 
-                XpsDocument xpsDocument = new XpsDocument(xpsFilename, System.IO.FileAccess.Read);
-                return xpsDocument;
+                return new XpsDocument(xpsFilename, FileAccess.Read);
             }
             catch (Exception excp)
             {

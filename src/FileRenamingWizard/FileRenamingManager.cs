@@ -89,7 +89,7 @@ namespace FileRenamingWizard
 			try {
 				// Four-digit year, abbreviated month name in the current culture, two-digit day.
 				return File.GetCreationTime(files[curIndex]).ToString("yyyyMMMdd");
-			} catch (Exception e) {
+			} catch (Exception) {
 				// If the creation time can't be read, the literal "Date" is offered instead.
 				return "Date";
 			}
